@@ -334,9 +334,9 @@ namespace Melvitia.Exceptions
                     //DevCommException
                     string devCommUserMessage = DevCommErrorHelper.GetUserMsg(devCommException.Error);
                     //Need format needs additional parameter
-                    if (devCommException.Error == DevCommErrorEnum.DeviceError)
+                    if (devCommException.Error == DevCommErrorEnum.ErrorResponseFromDevice)
                     {
-                        devCommUserMessage = String.Format(devCommUserMessage, DevErrorResponseCodes.ToString(devCommException.DeviceErrorResponseCode, devCommException.DevTypeForDevErrorResponse));
+                        devCommUserMessage = String.Format(devCommUserMessage, DevErrorResponseCodes.ToString(devCommException.DeviceErrorResponseCode, devCommException.DevTypeForDevErrorResponse), devCommException.DeviceErrorResponseCode);
                     }
                     return devCommUserMessage;
                 }
