@@ -159,6 +159,20 @@ namespace Melvitia.Exceptions.Tests
             Assert.Contains(Lines("AGGREGATED on: Inner exc level (1), Aggregated exc index (1):", new string('#', 60), "Type", "  System.Exception", "Message", "  second"), aggregate);
         }
 
+        [Fact]
+        public void FullDebug_NumbersInnerLevelsFromTheStartOfEachChain()
+        {
+            DevCommException top = DevCommException.Create("top", DevCommErrorEnum.FailReadFWID);
+            top.AddRelatedException(DevCommException.Create("rel1", DevCommErrorEnum.FailGetBaseAddr));
+            top.AddRelatedException(DevCommException.Create("rel2", new Exception("rel2 inner"), DevCommErrorEnum.FailGetBaseAddr));
+            string relatedInner = Lines("        Inner exception level (1)", "        " + new string('#', 60), "        Type", "          System.Exception");
+            Assert.Contains(relatedInner, new ExcExplorer(top).FullDebug);
+            Assert.Contains(relatedInner, new ExcExplorer(ExcHelper.ExceptionToFault(top)).FullDebug);
+
+            string aggregate = new ExcExplorer(new AggregateException("many", new Exception("first", new Exception("first inner")), new Exception("second", new Exception("second inner")))).FullDebug;
+            Assert.Contains(Lines("Inner exception level (2)", new string('#', 60), "Type", "  System.Exception", "Message", "  second inner"), aggregate);
+        }
+
         // Job 5: read the error value
         [Fact]
         public void ErrorValues_LocalInFaultOrNotAvailable()

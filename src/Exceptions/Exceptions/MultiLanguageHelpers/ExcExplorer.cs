@@ -548,7 +548,7 @@ namespace Melvitia.Exceptions
                         allDebugBuilder
                             .AppendTextWithIndent(GetDebugTitle(String.Format("DevCommExc Related exception position ({0})", relatedExcPosition)), indentLevel * INDENT_RELATED_EXCS + INDENT_RELATED_EXCS) // INDENT_RELATED_EXCS means INDENT_TEXT
 
-                            .AppendTextWithIndent(GetCommServiceFaultDetailAllDebug(relatedExc, relatedExcPosition, indentLevel + 1), indentLevel * INDENT_RELATED_EXCS + INDENT_RELATED_EXCS); // INDENT_RELATED_EXCS means INDENT_TEXT
+                            .AppendTextWithIndent(GetCommServiceFaultDetailAllDebug(relatedExc, 1, indentLevel + 1), indentLevel * INDENT_RELATED_EXCS + INDENT_RELATED_EXCS); // INDENT_RELATED_EXCS means INDENT_TEXT
 
                         relatedExcPosition++;
                     }
@@ -658,7 +658,7 @@ namespace Melvitia.Exceptions
                     {
                         allDebugBuilder
                             .AppendTextWithIndent(GetDebugTitle(String.Format("DevCommExc Related exception position ({0})", relatedExcPosition)), indentLevel * INDENT_RELATED_EXCS + INDENT_RELATED_EXCS) // INDENT_RELATED_EXCS means INDENT_TEXT
-                            .AppendTextWithIndent(GetExcAllDebug(devCommExc.GetRelatedException(relatedExcIdx), relatedExcPosition, indentLevel + 1), indentLevel * INDENT_RELATED_EXCS + INDENT_RELATED_EXCS); // INDENT_RELATED_EXCS means INDENT_TEXT
+                            .AppendTextWithIndent(GetExcAllDebug(devCommExc.GetRelatedException(relatedExcIdx), 1, indentLevel + 1), indentLevel * INDENT_RELATED_EXCS + INDENT_RELATED_EXCS); // INDENT_RELATED_EXCS means INDENT_TEXT
 
                         relatedExcPosition++;
                     }
@@ -704,7 +704,7 @@ namespace Melvitia.Exceptions
                     }
                     else
                     {
-                        allDebugBuilder.AppendTextWithIndent(GetExcAllDebug(aggregatedExc, innerExcLevel, indentLevel), indentLevel * INDENT_RELATED_EXCS);
+                        allDebugBuilder.AppendTextWithIndent(GetExcAllDebug(aggregatedExc, innerExcLevel + 1, indentLevel), indentLevel * INDENT_RELATED_EXCS);
                     }
 
                     aggregatedExcPos++;
