@@ -6,7 +6,6 @@ using System.Text;
 using Melvitia.StringUtils;
 using Melvitia.Exceptions.Resources;
 using System.ServiceModel;
-using WcfServiceModel = System.ServiceModel;
 
 namespace Melvitia.Exceptions
 {
@@ -66,7 +65,7 @@ namespace Melvitia.Exceptions
             }
 
             //unhandled exception detail from the .NET WCF framework
-            else if (e is FaultException<WcfServiceModel.ExceptionDetail>)
+            else if (e is FaultException<ExceptionDetail>)
             {
                 //unhandled SM's Exception details regarding to the local service throw out from the ServiceModel service accessing
                 ExcType = ExcTypeEnum.Unhandled_SMFaultExc_In_LocalException;
@@ -199,12 +198,12 @@ namespace Melvitia.Exceptions
                     result = GetFaultExceptionTopDebug(Exc as FaultException, "FaultException<System.ServiceModel.ExceptionDetail>")
                         + GetServiceModelFaultDetailAllDebug((Exc as FaultException<ExceptionDetail>).Detail, 1);
                 }
-                else if (Exc is FaultException<WcfServiceModel.CommunicationException>) // detail in oport services which may issue unexcepted exceptions like aggregated exception
+                else if (Exc is FaultException<CommunicationException>) // detail in oport services which may issue unexcepted exceptions like aggregated exception
                 {
                     // general info for FaultException
                     result = GetFaultExceptionTopDebug(Exc as FaultException, "FaultException<System.ServiceModel.CommunicationException>")
                         // specific fault info for FaultException<CommunicationException>
-                        + GetExcAllDebug((Exc as FaultException<WcfServiceModel.CommunicationException>).Detail, 1, 0);
+                        + GetExcAllDebug((Exc as FaultException<CommunicationException>).Detail, 1, 0);
                 }
                 else
                 {
@@ -380,7 +379,7 @@ namespace Melvitia.Exceptions
 
             if (ExcType == ExcTypeEnum.SMCommExcDetail_In_SMFaultExc_In_LocalException)
             {
-                return Exc.Message + ": " + (Exc as FaultException<WcfServiceModel.CommunicationException>).Detail.Message;
+                return Exc.Message + ": " + (Exc as FaultException<CommunicationException>).Detail.Message;
             }
             if (ExcType == ExcTypeEnum.FaultExc_In_LocalException)
             {
@@ -416,13 +415,13 @@ namespace Melvitia.Exceptions
                         + GetServiceModelFaultDetailAllMessages((Exc as FaultException<ExceptionDetail>).Detail);
                 }
 
-                if (Exc is FaultException<WcfServiceModel.CommunicationException>)
+                if (Exc is FaultException<CommunicationException>)
                 {
                     return
                         // general info
                         Exc.Message + Environment.NewLine
                         // detail info
-                        + GetExcAllMessages((Exc as FaultException<WcfServiceModel.CommunicationException>).Detail);
+                        + GetExcAllMessages((Exc as FaultException<CommunicationException>).Detail);
                 }
 
                 // others (exceptions)
