@@ -678,13 +678,11 @@ namespace Melvitia.Exceptions
 
             // for inner exceptions
 
-            // because there is 2 same path cases for innerExc, use tmp variable instead inline operation
-            int tmpLevel = innerExcLevel;
             if (exc.InnerException != null)
             {
                 allDebugBuilder
-                    .AppendTextWithIndent(GetDebugTitle(String.Format("Inner exception level ({0})", tmpLevel)), indentLevel * INDENT_RELATED_EXCS) // INDENT_RELATED_EXCS means INDENT_TEXT
-                    .AppendTextWithIndent(GetExcAllDebug(exc.InnerException, ++tmpLevel, indentLevel), indentLevel * INDENT_RELATED_EXCS); // INDENT_RELATED_EXCS means INDENT_TEXT
+                    .AppendTextWithIndent(GetDebugTitle(String.Format("Inner exception level ({0})", innerExcLevel)), indentLevel * INDENT_RELATED_EXCS) // INDENT_RELATED_EXCS means INDENT_TEXT
+                    .AppendTextWithIndent(GetExcAllDebug(exc.InnerException, innerExcLevel + 1, indentLevel), indentLevel * INDENT_RELATED_EXCS); // INDENT_RELATED_EXCS means INDENT_TEXT
             }
             // an aggregated exception could conatins more exceptions, enumerate all inner exceptions and add a sparate title
             if (exc is AggregateException)
