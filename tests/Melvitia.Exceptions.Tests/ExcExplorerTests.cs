@@ -27,7 +27,7 @@ namespace Melvitia.Exceptions.Tests
             return exc;
         }
 
-        // Job 1: explain an exception to a user
+        // Explain an exception to a user
         [Fact]
         public void UserMessage_GivesTheKindsTextThenTheTopMessage()
         {
@@ -75,7 +75,7 @@ namespace Melvitia.Exceptions.Tests
             Assert.Equal(CannotGetInfo, explorer.FullDebug);
         }
 
-        // Job 2: say what a device answered
+        // Say what a device answered
         [Fact]
         public void UserMessage_NamesTheDevicesTextAndCode()
         {
@@ -97,7 +97,7 @@ namespace Melvitia.Exceptions.Tests
             Assert.Equal("Device responded: 129(MsgCode=129).", First(129, DevType.Invalid));
         }
 
-        // Job 3: list every message of a chain
+        // List every message of a chain
         [Fact]
         public void UserMessageWithAllMessages_ListsExceptionRelatedAndInner()
         {
@@ -120,7 +120,7 @@ namespace Melvitia.Exceptions.Tests
                 new ExcExplorer(new FaultException<CommunicationException>(detail, "r")).UserMessageWithAllMessages);
         }
 
-        // Job 4: full debug report
+        // Full debug report
         [Fact]
         public void FullDebug_HasTitledBlocksAndEndsWithUserMessage()
         {
@@ -173,7 +173,7 @@ namespace Melvitia.Exceptions.Tests
             Assert.Contains(Lines("Inner exception level (2)", new string('#', 60), "Type", "  System.Exception", "Message", "  second inner"), aggregate);
         }
 
-        // Job 5: read the error value
+        // Read the error value
         [Fact]
         public void ErrorValues_LocalInFaultOrNotAvailable()
         {

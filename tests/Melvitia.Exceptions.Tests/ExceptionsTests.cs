@@ -22,7 +22,7 @@ namespace Melvitia.Exceptions.Tests
             return (CommServiceFaultDetail)serializer.ReadObject(stream);
         }
 
-        // Job 6: turn a service's exception into a fault
+        // Turn a service's exception into a fault
         [Fact]
         public void ExceptionToFault_CarriesDetailThroughSerializer()
         {
@@ -53,7 +53,7 @@ namespace Melvitia.Exceptions.Tests
             Assert.Null(Assert.IsType<DevCommExcDetail>(ExcHelper.ExceptionToDetail(DevCommException.Create("x"))).RelatedExceptions);
         }
 
-        // Job 7: raise a device-communication error
+        // Raise a device-communication error
         [Fact]
         public void DevCommException_CreateAndRelatedExceptions()
         {
@@ -79,7 +79,7 @@ namespace Melvitia.Exceptions.Tests
             Assert.Throws<ArgumentOutOfRangeException>(() => exc.GetRelatedException(-1));
         }
 
-        // Job 8: raise an operation error
+        // Raise an operation error
         [Fact]
         public void OperationException_UnspecifiedUnlessErrorGiven()
         {
@@ -87,7 +87,7 @@ namespace Melvitia.Exceptions.Tests
             Assert.Equal(OperationErrorEnum.OpNotFndByTicket, new OperationException(new Exception("inner"), OperationErrorEnum.OpNotFndByTicket).Error);
         }
 
-        // Job 9: a message for every error value
+        // A message for every error value
         [Fact]
         public void Helpers_GiveATextForEveryValue()
         {
